@@ -55,6 +55,7 @@ namespace PrisaTor
             }
 
             showOSMessage();
+            checkFreeCard();
             readSettings();
             addTooltips();
             addListeners();
@@ -280,8 +281,9 @@ namespace PrisaTor
                 if ((bool)Properties.Settings.Default["active"] && wlanIface.InterfaceState != Wlan.WlanInterfaceState.NotReady)
                 {
                     // On every branch that adds or removes a handler, a new delegate is built each
-                    // time. Removal matches by target method, but adding again when a handler is
-                    // already attached subscribes it twice.
+                    // time. Removal matches by target method, so removing first keeps a handler
+                    // from being subscribed twice.
+                    wlanIface.WlanConnectionNotification -= new WlanClient.WlanInterface.WlanConnectionNotificationEventHandler(ConnectionListener.wlanIface_WlanConnectionNotification);
                     wlanIface.WlanConnectionNotification += new WlanClient.WlanInterface.WlanConnectionNotificationEventHandler(ConnectionListener.wlanIface_WlanConnectionNotification);
                     if (isXp)
                     {
@@ -297,6 +299,7 @@ namespace PrisaTor
                     }
                     else
                     {
+                        wlanIface.WlanNotification -= new WlanClient.WlanInterface.WlanNotificationEventHandler(ScanListener.wlanIface_WlanNotification);
                         wlanIface.WlanNotification += new WlanClient.WlanInterface.WlanNotificationEventHandler(ScanListener.wlanIface_WlanNotification);
                     }
                     SWUtil.logToFile("Added Listeners");
