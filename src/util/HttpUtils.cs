@@ -45,6 +45,7 @@ namespace PrisaTor.util
 
                         result = loResponseStream.ReadToEnd();
                     }
+                    response.Close();
                 }
                 catch (Exception ex)
                 {
@@ -122,6 +123,7 @@ namespace PrisaTor.util
 
                         result = loResponseStream.ReadToEnd();
                     }
+                    response.Close();
                 }
                 catch (Exception ex)
                 {
