@@ -20,8 +20,8 @@ namespace PrisaTor
                 else if (int.TryParse(arg, out id))
                     BrandUtil.brandId = id;
             }
-            // Load runs in Show. A form that closed there ends the program here, since Mono lets
-            // a later modal box swallow the quit that its closing posts.
+            // Load has run once the form is shown. A form that closed there ends the program here,
+            // since Mono lets a later modal box swallow the quit that its closing posts.
             frmPreferences form = new frmPreferences();
             form.Show();
             if (!form.IsDisposed)

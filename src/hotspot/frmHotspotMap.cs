@@ -16,7 +16,7 @@ namespace PrisaTor.hotspot
     /// </summary>
     public class frmHotspotMap : Form
     {
-        protected GMapControl map = new GMapControl();
+        private GMapControl map = new GMapControl();
 
         public frmHotspotMap() : this("Hot Spot Map", "hotspots.txt")
         {

@@ -10,7 +10,7 @@ namespace PrisaTor.view
     /// </summary>
     public class frmSupport : Form
     {
-        protected TextBox tbLog = new TextBox();
+        private TextBox tbLog = new TextBox();
 
         public frmSupport()
         {

@@ -18,7 +18,7 @@ namespace PrisaTor.Tests
             foreach (Form map in new Form[] { new frmHotspotMap(), new frmSalesMap() })
             {
                 string file = map is frmSalesMap ? "sales.txt" : "hotspots.txt";
-                GMapControl control = Get<GMapControl>(map, "map");
+                GMapControl control = map.Controls.OfType<GMapControl>().Single();
                 GMapMarker[] markers = control.Overlays.Single().Markers.ToArray();
                 Assert.Equal(File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "hotspot", file)).Length, markers.Length);
 

@@ -108,7 +108,7 @@ namespace PrisaTor.Tests
             return new WlanClient().Interfaces.FirstOrDefault();
         }
 
-        /// <summary>Opens the main window as Program.Main does; Load runs in Show.</summary>
+        /// <summary>Opens the main window as Program.Main does.</summary>
         protected frmPreferences Start()
         {
             frmPreferences form = new frmPreferences();

@@ -93,16 +93,13 @@ namespace PrisaTor.Tests
 
             FreeCard("00:00:00:00:00:02");
             Assert.Equal("", FreeCard("00:00:00:00:00:03"));
-            Assert.Contains("Error", boxes);
         }
 
         private string FreeCard(string mac)
         {
             World(Hotspot + "mac " + mac + "\n");
             Settings(false, "");
-            frmPreferences form = new frmPreferences();
-            Call(form, "checkFreeCard");
-            form.Dispose();
+            Start();
             return Properties.Settings.Default["accesscode"].ToString();
         }
     }

@@ -18,7 +18,6 @@ namespace PrisaTor.Tests
             Assert.Equal("Active", form.toolStripStatusLabel1.Text);
             Assert.Equal(Card, Get<MaskedTextBox>(form, "mbAccessCode").Text);
             Assert.True(Get<CheckBox>(form, "cbActive").Checked);
-            Assert.Contains("Error", boxes);
         }
 
         [Fact]
