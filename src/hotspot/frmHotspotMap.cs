@@ -39,8 +39,7 @@ namespace PrisaTor.hotspot
                 overlay.Markers.Add(new GMapMarkerSW(new PointLatLng(double.Parse(latLng[0], CultureInfo.InvariantCulture), double.Parse(latLng[1], CultureInfo.InvariantCulture))));
             }
             map.Overlays.Add(overlay);
-            if (overlay.Markers.Count > 0)
-                map.Position = new PointLatLng(overlay.Markers.Average(m => m.Position.Lat), overlay.Markers.Average(m => m.Position.Lng));
+            map.Position = new PointLatLng(overlay.Markers.Average(m => m.Position.Lat), overlay.Markers.Average(m => m.Position.Lng));
             map.Zoom = 13;
         }
     }
