@@ -556,6 +556,7 @@ namespace PrisaTor
             tsbLogoff.Enabled = false;
             tsbDisconnect.Enabled = false;
             tsbScan.Enabled = true;
+            ChangeLogoffButtonsMenu(false);
             addListeners();
         }
 
@@ -623,8 +624,9 @@ namespace PrisaTor
 
         /// <summary>
         /// Can be called from wlan notification threads; each half marshals onto the UI thread on
-        /// its own. When enabled is true, Scan is disabled while LogOff/Disconnect are enabled, and
-        /// the reverse when it is false.
+        /// its own while the window has a handle, and sets the items directly once it has closed.
+        /// When enabled is true, Scan is disabled while LogOff/Disconnect are enabled, and the
+        /// reverse when it is false.
         /// </summary>
         public void changeLogoffButtons(bool enabled)
         {
@@ -634,7 +636,7 @@ namespace PrisaTor
 
         public void ChangeLogoffButtonsToolStrip(bool enabled)
         {
-            if (this.toolStrip1.InvokeRequired)
+            if (this.toolStrip1.InvokeRequired && this.IsHandleCreated)
             {
                 ChangeLogoffButtonsToolStripCallback d = new ChangeLogoffButtonsToolStripCallback(ChangeLogoffButtonsToolStrip);
                 this.Invoke(d, new object[] { enabled });
@@ -651,7 +653,7 @@ namespace PrisaTor
         {
             // The menu items have no handle of their own, so toolStrip1 is used to test which
             // thread is calling.
-            if (this.toolStrip1.InvokeRequired)
+            if (this.toolStrip1.InvokeRequired && this.IsHandleCreated)
             {
                 ChangeLogoffButtonsMenuCallback d = new ChangeLogoffButtonsMenuCallback(ChangeLogoffButtonsMenu);
                 this.Invoke(d, new object[] { enabled });

@@ -24,6 +24,7 @@ namespace PrisaTor.Tests
             Assert.False(GatewayLetsThrough());
             Assert.False(form.tsbLogoff.Enabled);
             Assert.True(form.tsbScan.Enabled);
+            Assert.True(form.tsmiScan.Enabled && !form.tsmiLogOff.Enabled && !form.tsmiDisconnect.Enabled);
             Assert.False((bool)Properties.Settings.Default["active"]);
         }
 
