@@ -22,6 +22,8 @@ namespace PrisaTor
 
         private System.Threading.Timer scanTimer = null;
 
+        private WlanClient listenerClient = null;
+
         public frmPreferences()
         {
             InitializeComponent();
@@ -41,9 +43,9 @@ namespace PrisaTor
             if (!res)
             {
                 // Setting _close through tsbClose_Click is what lets FormClosing go ahead; a plain
-                // Close() here would only minimise the form. Load carries on after this call, so
-                // the steps below still run.
+                // Close() here would only minimise the form. Load stops here.
                 tsbClose_Click(sender, e);
+                return;
             }
 
             // Only a result of 2 closes the form. A result of 1 (radio switched off) leaves the
@@ -52,6 +54,7 @@ namespace PrisaTor
             if (res)
             {
                 tsbClose_Click(sender, e);
+                return;
             }
 
             showOSMessage();
@@ -267,12 +270,16 @@ namespace PrisaTor
         /// <summary>
         /// Safe to call more than once; Save and LogOff both call it again. Removing a handler that
         /// was never added does nothing, so the else branch can run whatever was attached before.
+        /// Each WlanClient has its own interface objects, so the handlers are attached to and removed
+        /// from those of the one client that this form keeps.
         /// The status label ends up showing the state of the last interface in the list.
         /// </summary>
         private void addListeners()
         {
             bool isXp = OSUtil.isWinXP();
-            WlanClient wlanClient = new WlanClient();
+            if (listenerClient == null)
+                listenerClient = new WlanClient();
+            WlanClient wlanClient = listenerClient;
             foreach (WlanClient.WlanInterface wlanIface in wlanClient.Interfaces)
             {
                 // Listeners are attached only when auto-login is active and the interface is
@@ -309,9 +316,9 @@ namespace PrisaTor
                     wlanIface.WlanConnectionNotification -= new WlanClient.WlanInterface.WlanConnectionNotificationEventHandler(ConnectionListener.wlanIface_WlanConnectionNotification);
                     if (isXp)
                     {
-                        if (scanTimer != null)
+                        if (scanTimer != null && !((bool)Properties.Settings.Default["active"] && wlanClient.Interfaces.Any(i => i.InterfaceState != Wlan.WlanInterfaceState.NotReady)))
                         {
-                            // The shared XP timer is disposed as soon as any interface fails the
+                            // The shared XP timer is disposed only when no interface passes the
                             // active/ready test.
                             scanTimer.Dispose();
                             scanTimer = null;

@@ -27,16 +27,15 @@ namespace PrisaTor.util
 
             Uri urli = new Uri(url);
 
-            HttpWebRequest httpReq = (HttpWebRequest)WebRequest.CreateDefault(urli);
-            httpReq.UserAgent = BrandUtil.getString3() + "; wispr; (" + Environment.OSVersion.VersionString + "; U;)";
-
             do
             {
                 try
                 {
                     numRetries++;
+                    HttpWebRequest httpReq = (HttpWebRequest)WebRequest.CreateDefault(urli);
+                    httpReq.UserAgent = BrandUtil.getString3() + "; wispr; (" + Environment.OSVersion.VersionString + "; U;)";
                     HttpWebResponse response = (HttpWebResponse)httpReq.GetResponse();
-                    if (response != null && response.ContentLength > 0)
+                    if (response != null && response.ContentLength != 0)
                     {
                         System.Text.Encoding enc = System.Text.Encoding.GetEncoding(UTF8);
 
@@ -80,32 +79,10 @@ namespace PrisaTor.util
 
             Uri urli = new Uri(url);
 
-            HttpWebRequest httpReq = (HttpWebRequest)WebRequest.CreateDefault(urli);
-
-            httpReq.UserAgent = BrandUtil.getString3() + "; wispr; (" + Environment.OSVersion.VersionString + "; U;)";
-
-            httpReq.Method = "POST";
-
-            httpReq.CookieContainer = null;
-
             StringBuilder requestStr = new StringBuilder();
             for (int i = 0; i < parameters.Count; i++)
             {
                 EncodeAndAddItem(ref requestStr, parameters.GetKey(i), parameters[i]);
-            }
-
-            httpReq.ContentType = "application/x-www-form-urlencoded";
-
-            httpReq.ContentLength = requestStr.Length;
-
-            System.IO.Stream stOut = httpReq.GetRequestStream();
-            byte[] bodyBytes = Encoding.UTF8.GetBytes(requestStr.ToString());
-            stOut.Write(bodyBytes, 0, bodyBytes.Length);
-            stOut.Close();
-
-            if (headers != null)
-            {
-                httpReq.Headers = headers;
             }
 
             do
@@ -113,8 +90,30 @@ namespace PrisaTor.util
                 try
                 {
                     numRetries++;
+                    HttpWebRequest httpReq = (HttpWebRequest)WebRequest.CreateDefault(urli);
+
+                    if (headers != null)
+                    {
+                        httpReq.Headers = headers;
+                    }
+
+                    httpReq.UserAgent = BrandUtil.getString3() + "; wispr; (" + Environment.OSVersion.VersionString + "; U;)";
+
+                    httpReq.Method = "POST";
+
+                    httpReq.CookieContainer = null;
+
+                    httpReq.ContentType = "application/x-www-form-urlencoded";
+
+                    httpReq.ContentLength = requestStr.Length;
+
+                    System.IO.Stream stOut = httpReq.GetRequestStream();
+                    byte[] bodyBytes = Encoding.UTF8.GetBytes(requestStr.ToString());
+                    stOut.Write(bodyBytes, 0, bodyBytes.Length);
+                    stOut.Close();
+
                     HttpWebResponse response = (HttpWebResponse)httpReq.GetResponse();
-                    if (response != null && response.ContentLength > 0)
+                    if (response != null && response.ContentLength != 0)
                     {
                         System.Text.Encoding enc = System.Text.Encoding.GetEncoding(UTF8);
 
@@ -136,7 +135,7 @@ namespace PrisaTor.util
                         Console.WriteLine("HttpUtils.getUrlByPost: SocketException, retrying " + numRetries + " " + ex.Message);
                     }
                 }
-            } while (numRetries < maxRetries && result == null);
+            } while (numRetries <= maxRetries && result == null);
 
             return result;
         }

@@ -42,7 +42,7 @@ namespace PrisaTor.util
         {
             WebLogger webLogger = new WebLogger();
             String response = HttpUtils.getUrl(webLogger.BLOCKED_URL);
-            return response.Equals(webLogger.CONNECTED);
+            return webLogger.CONNECTED.Equals(response);
         }
 
         public static String cleanSSID(String SSID)
@@ -123,8 +123,10 @@ namespace PrisaTor.util
                     string logLine = System.String.Format("{0:G}: {1}.", System.DateTime.Now, message);
 
                     // then write it
-                    w.WriteLine(logLine);
-                    w.Close();
+                    using (w)
+                    {
+                        w.WriteLine(logLine);
+                    }
                 }
                 catch (Exception e) {
                     Console.WriteLine("Error: " + e.Message);

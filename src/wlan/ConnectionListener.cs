@@ -122,6 +122,7 @@ namespace PrisaTor.wlan
             foreach (WlanClient.WlanInterface wlanIface in client.Interfaces)
             {
                 bool connected = (wlanIface.InterfaceState != Wlan.WlanInterfaceState.Disconnected && wlanIface.InterfaceState != Wlan.WlanInterfaceState.Disconnecting && wlanIface.InterfaceState != Wlan.WlanInterfaceState.NotReady);
+                if (connected) return false;
                 if (!connected)
                 {
                     result = true;

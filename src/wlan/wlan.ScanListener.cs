@@ -231,8 +231,8 @@ namespace PrisaTor.wlan
 		}
 
 		/// <summary>
-		/// Returns the state of the last interface enumerated, because result is overwritten on
-		/// each pass. The status label is still updated for every interface that counts as busy.
+		/// Returns true at the first interface that counts as busy, after updating the status label
+		/// for it; the name of its network is read only once it is connected.
 		/// </summary>
 		private static bool isAlreadyConnected()
 		{
@@ -253,18 +253,18 @@ namespace PrisaTor.wlan
 				{
 					WebLogger webLogger = new WebLogger();
 					string url = HttpUtils.getUrl(webLogger.BLOCKED_URL);
-					if (!url.Equals(webLogger.CONNECTED))
+					if (!webLogger.CONNECTED.Equals(url))
 					{
 						result = false;
 						SWUtil.logToFile("Connected to MITEVEX Network: " + aWlanInterface.CurrentConnection.profileName + " with no LogOff URL");
 					}
 				}
-				if (result && SWUtil.logSWL)
+				if (result && SWUtil.logSWL && aWlanInterface.InterfaceState.Equals(Wlan.WlanInterfaceState.Connected))
 				{
 					Console.WriteLine("Already connected to: " + aWlanInterface.CurrentConnection.profileName);
 					SWUtil.logToFile("Already connected to: " + aWlanInterface.CurrentConnection.profileName);
 				}
-				if (result)
+				if (result && aWlanInterface.InterfaceState.Equals(Wlan.WlanInterfaceState.Connected))
 				{
 					if (SWUtil.isSupportedNetwork(aWlanInterface.CurrentConnection.profileName, ""))
 					{
@@ -274,6 +274,10 @@ namespace PrisaTor.wlan
 					{
 						WISPrUtil.showStatusLabel("Already connected to: " + aWlanInterface.CurrentConnection.profileName);
 					}
+				}
+				if (result)
+				{
+					break;
 				}
 			}
 			return result;

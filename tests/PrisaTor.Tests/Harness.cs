@@ -78,7 +78,7 @@ namespace PrisaTor.Tests
             boxCloser.Start();
             BrandUtil.brandId = 0;
             BrandUtil.freeCard = false;
-            typeof(PrisaTor.wlan.ScanListener).GetField("lastCalled", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, -1L);
+            ResetScanThrottle();
             Settings(true, Card);
             HttpUtils.getUrl("http://gateway.example/logoff");
         }
@@ -97,6 +97,12 @@ namespace PrisaTor.Tests
             Properties.Settings.Default["connectionRing"] = false;
             Properties.Settings.Default["logOffUrl"] = "";
             Properties.Settings.Default.Save();
+        }
+
+        /// <summary>Lets the next scan notification through the scan listener's 10 s throttle.</summary>
+        protected static void ResetScanThrottle()
+        {
+            typeof(PrisaTor.wlan.ScanListener).GetField("lastCalled", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, -1L);
         }
 
         /// <summary>The adapter of a new world file; null when the world has no adapter.</summary>
@@ -160,25 +166,31 @@ namespace PrisaTor.Tests
 namespace PrisaTor.Tests
 {
     /// <summary>
-    /// A proxy that answers every request with a page that holds no WISPr XML.
+    /// A proxy that answers every GET with the same raw HTTP reply, by default a page that holds no
+    /// WISPr XML.
     /// </summary>
     public class PlainPage : IDisposable
     {
         private readonly IWebProxy before = WebRequest.DefaultWebProxy;
         private readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
 
-        public PlainPage()
+        public PlainPage(string reply = "HTTP/1.0 200 OK\r\nContent-Length: 20\r\n\r\n<html>welcome</html>")
         {
             listener.Start();
             new Thread(() =>
             {
-                using (TcpClient client = listener.AcceptTcpClient())
+                try
                 {
-                    StreamReader reader = new StreamReader(client.GetStream());
-                    while (reader.ReadLine().Length > 0) { }
-                    byte[] reply = System.Text.Encoding.ASCII.GetBytes("HTTP/1.0 200 OK\r\nContent-Length: 20\r\n\r\n<html>welcome</html>");
-                    client.GetStream().Write(reply, 0, reply.Length);
+                    while (true)
+                        using (TcpClient client = listener.AcceptTcpClient())
+                        {
+                            StreamReader reader = new StreamReader(client.GetStream());
+                            while (reader.ReadLine().Length > 0) { }
+                            byte[] bytes = System.Text.Encoding.ASCII.GetBytes(reply);
+                            client.GetStream().Write(bytes, 0, bytes.Length);
+                        }
                 }
+                catch (Exception) { }
             }) { IsBackground = true }.Start();
             WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
         }

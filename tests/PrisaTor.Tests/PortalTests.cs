@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Specialized;
+using System.Net;
 using System.Windows.Forms;
 using NativeWifi;
 using PrisaTor.controller;
@@ -66,6 +68,10 @@ namespace PrisaTor.Tests
             StatusBean unknown = (StatusBean)Call(form, "getCardStatus", "0000000000000000");
             Assert.Equal("", unknown.getService());
             form.Dispose();
+
+            NameValueCollection card = new NameValueCollection { { "username", Card } };
+            Assert.StartsWith("Premium 30 days", HttpUtils.getUrlByPost(HttpUtils.CARD_STATUS_URL, card, new WebHeaderCollection { { "X-Client", "PrisaTor" } }));
+            Assert.Throws<WebException>(() => HttpUtils.getUrlByPost("http://portal.example/missing.php", card));
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using System.Threading;
 using System.Windows.Forms;
 using NativeWifi;
 using PrisaTor.util;
@@ -59,6 +60,12 @@ namespace PrisaTor.Tests
             Assert.Equal("1111222233334444", Properties.Settings.Default["accesscode"]);
             Assert.True((bool)Properties.Settings.Default["connectionRing"]);
             Assert.Equal(Wlan.WlanInterfaceState.Disconnected, adapter.InterfaceState);
+
+            ResetScanThrottle();
+            adapter.Scan();
+            Thread.Sleep(300);
+            Application.DoEvents();
+            Assert.Equal("Active", form.toolStripStatusLabel1.Text);
         }
 
         [Fact]
@@ -85,6 +92,35 @@ namespace PrisaTor.Tests
 
             Assert.Equal("Use available network: HomeNet", form.toolStripStatusLabel1.Text);
             Assert.Equal(Wlan.WlanInterfaceState.Disconnected, adapter.InterfaceState);
+        }
+
+        [Fact]
+        public void ScanWaitsWhileTheAdapterIsBusyAndAsksTheGatewayWhenNoLogOffUrlIsKept()
+        {
+            Wlan.WlanNotificationData scan = new Wlan.WlanNotificationData { NotificationCode = Wlan.WlanNotificationCode.ScanComplete };
+            WlanClient.WlanInterface adapter = World("state Discovering\n" + Hotspot);
+            ScanListener.wlanIface_WlanNotification(scan);
+            Assert.Equal(Wlan.WlanInterfaceState.Discovering, adapter.InterfaceState);
+
+            adapter = World(Hotspot + "profile HotspotTest\n");
+            int joins = 0;
+            adapter.WlanConnectionNotification += (data, connection) => joins++;
+            adapter.Connect(Wlan.WlanConnectionMode.Profile, Wlan.Dot11BssType.Any, "HotspotTest");
+            WaitFor(() => joins == 1);
+            using (new PlainPage("HTTP/1.0 200 OK\r\n\r\nCONNECTED"))
+            {
+                ResetScanThrottle();
+                ScanListener.wlanIface_WlanNotification(scan);
+            }
+            using (new PlainPage("HTTP/1.0 200 OK\r\nContent-Length: 0\r\n\r\n"))
+            {
+                Assert.False(SWUtil.haveConnection());
+                ResetScanThrottle();
+                ScanListener.wlanIface_WlanNotification(scan);
+            }
+            WaitFor(() => joins == 2);
+            Thread.Sleep(300);
+            Assert.Equal(2, joins);
         }
 
         [Fact]
