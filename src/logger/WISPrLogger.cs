@@ -93,9 +93,9 @@ namespace PrisaTor.logger
             else
             {
                 if (code == WISPrConstants.WISPR_NOT_PRESENT)
-                    message = BrandUtil.getString1();
+                    message = BrandUtil.getWISPrNotPresentMessage();
                 else if (code == WISPrConstants.WISPR_RESPONSE_CODE_RADIUS_ERROR)
-                    message = BrandUtil.getString2();
+                    message = BrandUtil.getRadiusErrorMessage();
                 else if (message == null || message.Length == 0)
                     message = "Login failed: " + code;
                 SWUtil.logToFile(message);

@@ -47,7 +47,7 @@ namespace PrisaTor.util
 		/// <summary>
 		/// Partner brands get a generic message, and only the default brand names WISPr.
 		/// </summary>
-		public static string getString1()
+		public static string getWISPrNotPresentMessage()
 		{
 			return BrandUtil.brandId switch
 			{
@@ -61,7 +61,7 @@ namespace PrisaTor.util
 		/// <summary>
 		/// Partner brands get a generic message, and only the default brand names RADIUS.
 		/// </summary>
-		public static string getString2()
+		public static string getRadiusErrorMessage()
 		{
 			return BrandUtil.brandId switch
 			{
@@ -72,7 +72,7 @@ namespace PrisaTor.util
 			};
 		}
 
-		public static string getString3()
+		public static string getUserAgentName()
 		{
 			return BrandUtil.brandId switch
 			{

@@ -33,7 +33,7 @@ namespace PrisaTor.util
                 {
                     numRetries++;
                     HttpWebRequest httpReq = (HttpWebRequest)WebRequest.CreateDefault(urli);
-                    httpReq.UserAgent = BrandUtil.getString3() + "; wispr; (" + Environment.OSVersion.VersionString + "; U;)";
+                    httpReq.UserAgent = BrandUtil.getUserAgentName() + "; wispr; (" + Environment.OSVersion.VersionString + "; U;)";
                     HttpWebResponse response = (HttpWebResponse)httpReq.GetResponse();
                     if (response != null && response.ContentLength != 0)
                     {
@@ -97,7 +97,7 @@ namespace PrisaTor.util
                         httpReq.Headers = headers;
                     }
 
-                    httpReq.UserAgent = BrandUtil.getString3() + "; wispr; (" + Environment.OSVersion.VersionString + "; U;)";
+                    httpReq.UserAgent = BrandUtil.getUserAgentName() + "; wispr; (" + Environment.OSVersion.VersionString + "; U;)";
 
                     httpReq.Method = "POST";
 
