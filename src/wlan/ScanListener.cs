@@ -6,7 +6,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using PrisaTor.logger;
 using PrisaTor.util;
-using PrisaTor.wlan;
 namespace PrisaTor.wlan
 {
 	/// <summary>
@@ -33,16 +32,15 @@ namespace PrisaTor.wlan
 
 		public static void wlanIface_WlanNotification(Wlan.WlanNotificationData notifyData)
 		{
-			// DateTime ticks are 100 ns, so dividing by 10000 gives milliseconds. For example,
-			// 15,000,000,000 ticks becomes 1,500,000 ms.
-			long ticks = DateTime.Now.Ticks / 10000;
+			// DateTime ticks are 100 ns; the division gives milliseconds.
+			long ticks = DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
 			if (SWUtil.logSW)
 			{
 				Console.WriteLine("wlanIface_WlanNotification: Action Received: " + notifyData.NotificationCode);
 			}
 			SWUtil.logToFile("Scan Action Received: " + notifyData.NotificationCode);
 			// The check is <=, so an event exactly 10 s after the last one is still ignored.
-			if (lastCalled != (-1L) && ticks - lastCalled <= MIN_PERIOD_BTW_CALLS)
+			if (lastCalled != -1L && ticks - lastCalled <= MIN_PERIOD_BTW_CALLS)
 			{
 				if (SWUtil.logSW)
 				{
@@ -68,12 +66,12 @@ namespace PrisaTor.wlan
 						// it returns false.
 						if (!isAlreadyConnected() && !isAnyPreferedNetworkAvailable())
 						{
-							object[] sWNetwork = getSWNetwork();
-							if (sWNetwork != null)
+							object[] swNetwork = getSWNetwork();
+							if (swNetwork != null)
 							{
-								WlanClient.WlanInterface aWlanInterface = (WlanClient.WlanInterface)sWNetwork[0];
-								Wlan.WlanAvailableNetwork aWlanAvailableNetwork = (Wlan.WlanAvailableNetwork)sWNetwork[1];
-								string sSIDFromBss = SWUtil.GetStringForSSID(aWlanAvailableNetwork.dot11Ssid);
+								WlanClient.WlanInterface aWlanInterface = (WlanClient.WlanInterface)swNetwork[0];
+								Wlan.WlanAvailableNetwork aWlanAvailableNetwork = (Wlan.WlanAvailableNetwork)swNetwork[1];
+								string ssid = SWUtil.GetStringForSSID(aWlanAvailableNetwork.dot11Ssid);
 								double levelForSignal = SWUtil.GetLevelForSignal(aWlanAvailableNetwork.wlanSignalQuality);
 								if (SWUtil.logSW)
 								{
@@ -81,19 +79,19 @@ namespace PrisaTor.wlan
 								}
 								if (SWUtil.logSWL)
 								{
-									Console.WriteLine("MITEVEX Network found. SSID:" + sSIDFromBss + " Signal:" + levelForSignal);
+									Console.WriteLine("MITEVEX Network found. SSID:" + ssid + " Signal:" + levelForSignal);
 								}
-								SWUtil.logToFile("MITEVEX Network found. SSID:" + sSIDFromBss + " Signal:" + levelForSignal);
+								SWUtil.logToFile("MITEVEX Network found. SSID:" + ssid + " Signal:" + levelForSignal);
 								String profileXML = "";
 								// A saved profile for the SSID is reused. If reading it fails, an
 								// open, unencrypted profile is built from the scan entry instead.
 								try
 								{
-									profileXML = aWlanInterface.GetProfileXml(sSIDFromBss);
+									profileXML = aWlanInterface.GetProfileXml(ssid);
 								}
 								catch (Exception ex)
 								{
-									profileXML = XMLUtils.createProfileXML(aWlanAvailableNetwork, sSIDFromBss);
+									profileXML = XMLUtils.createProfileXML(aWlanAvailableNetwork, ssid);
 									if (SWUtil.logSW)
 									{
 										Console.WriteLine("ScanListener: Profile error:" + ex.Message);
@@ -103,7 +101,7 @@ namespace PrisaTor.wlan
 								// profile of that name, before Connect, which connects by profile
 								// name.
 								aWlanInterface.SetProfile(Wlan.WlanProfileFlags.AllUser, profileXML, overwrite: true);
-								aWlanInterface.Connect(Wlan.WlanConnectionMode.Profile, Wlan.Dot11BssType.Any, sSIDFromBss);
+								aWlanInterface.Connect(Wlan.WlanConnectionMode.Profile, Wlan.Dot11BssType.Any, ssid);
 								if (SWUtil.logSW)
 								{
 									Console.WriteLine("ScanListener: Trying to connect");
@@ -125,7 +123,7 @@ namespace PrisaTor.wlan
 						}
 						// The timestamp is set again after the work, so the 10 s window counts
 						// from when connecting finished.
-						lastCalled = DateTime.Now.Ticks / 10000;
+						lastCalled = DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
 					}
 				}
 				else
@@ -141,13 +139,13 @@ namespace PrisaTor.wlan
 		/// </summary>
 		public static void scanXP(object stateInfo)
 		{
-			long ticks = DateTime.Now.Ticks / 10000;
+			long ticks = DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
 			if (SWUtil.logSW)
 			{
 				Console.WriteLine("scanXP: Action Received.");
 			}
 			SWUtil.logToFile("WinXP Scan Complete Received");
-			if (lastCalled != (-1L) && ticks - lastCalled <= MIN_PERIOD_BTW_CALLS)
+			if (lastCalled != -1L && ticks - lastCalled <= MIN_PERIOD_BTW_CALLS)
 			{
 				if (SWUtil.logSW)
 				{
@@ -166,12 +164,12 @@ namespace PrisaTor.wlan
 				{
 					if (!isAlreadyConnected() && !isAnyPreferedNetworkAvailable())
 					{
-						object[] sWNetwork = getSWNetwork();
-						if (sWNetwork != null)
+						object[] swNetwork = getSWNetwork();
+						if (swNetwork != null)
 						{
-							WlanClient.WlanInterface aWlanInterface = (WlanClient.WlanInterface)sWNetwork[0];
-							Wlan.WlanAvailableNetwork aWlanAvailableNetwork = (Wlan.WlanAvailableNetwork)sWNetwork[1];
-							string sSIDFromBss = SWUtil.GetStringForSSID(aWlanAvailableNetwork.dot11Ssid);
+							WlanClient.WlanInterface aWlanInterface = (WlanClient.WlanInterface)swNetwork[0];
+							Wlan.WlanAvailableNetwork aWlanAvailableNetwork = (Wlan.WlanAvailableNetwork)swNetwork[1];
+							string ssid = SWUtil.GetStringForSSID(aWlanAvailableNetwork.dot11Ssid);
 							double levelForSignal = SWUtil.GetLevelForSignal(aWlanAvailableNetwork.wlanSignalQuality);
 							if (SWUtil.logSW)
 							{
@@ -179,24 +177,24 @@ namespace PrisaTor.wlan
 							}
 							if (SWUtil.logSWL)
 							{
-								Console.WriteLine("MITEVEX Network found. SSID:" + sSIDFromBss + " Signal:" + levelForSignal);
+								Console.WriteLine("MITEVEX Network found. SSID:" + ssid + " Signal:" + levelForSignal);
 							}
-							SWUtil.logToFile("scanXP:MITEVEX Network found. SSID:" + sSIDFromBss + " Signal:" + levelForSignal);
+							SWUtil.logToFile("scanXP:MITEVEX Network found. SSID:" + ssid + " Signal:" + levelForSignal);
 							String profileXML = "";
 							try
 							{
-								profileXML = aWlanInterface.GetProfileXml(sSIDFromBss);
+								profileXML = aWlanInterface.GetProfileXml(ssid);
 							}
 							catch (Exception ex)
 							{
-								profileXML = XMLUtils.createProfileXML(aWlanAvailableNetwork, sSIDFromBss);
+								profileXML = XMLUtils.createProfileXML(aWlanAvailableNetwork, ssid);
 								if (SWUtil.logSW)
 								{
 									Console.WriteLine("ScanListener: Profile error:" + ex.Message);
 								}
 							}
 							aWlanInterface.SetProfile(Wlan.WlanProfileFlags.AllUser, profileXML, overwrite: true);
-							aWlanInterface.Connect(Wlan.WlanConnectionMode.Profile, Wlan.Dot11BssType.Any, sSIDFromBss);
+							aWlanInterface.Connect(Wlan.WlanConnectionMode.Profile, Wlan.Dot11BssType.Any, ssid);
 							if (SWUtil.logSW)
 							{
 								Console.WriteLine("ScanListener: Trying to connect");
@@ -220,7 +218,7 @@ namespace PrisaTor.wlan
 						}
 						SWUtil.logToFile("scanXP:Not connecting because a prefered network is available or it's already connected");
 					}
-					lastCalled = DateTime.Now.Ticks / 10000;
+					lastCalled = DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
 				}
 				else
 				{
@@ -238,8 +236,7 @@ namespace PrisaTor.wlan
 		{
 			bool result = false;
 			WlanClient wlanClient = new WlanClient();
-			WlanClient.WlanInterface[] interfaces = wlanClient.Interfaces;
-			foreach (WlanClient.WlanInterface aWlanInterface in interfaces)
+			foreach (WlanClient.WlanInterface aWlanInterface in wlanClient.Interfaces)
 			{
 				Console.WriteLine("WlanInterfaceState: " + aWlanInterface.InterfaceState);
 				SWUtil.logToFile("WlanInterfaceState: " + aWlanInterface.InterfaceState);
@@ -292,17 +289,14 @@ namespace PrisaTor.wlan
 		{
 			bool result = false;
 			WlanClient wlanClient = new WlanClient();
-			WlanClient.WlanInterface[] interfaces = wlanClient.Interfaces;
-			WlanClient.WlanInterface[] array = interfaces;
-			foreach (WlanClient.WlanInterface aWlanInterface in array)
+			foreach (WlanClient.WlanInterface aWlanInterface in wlanClient.Interfaces)
 			{
 				try
 				{
 					Wlan.WlanAvailableNetwork[] availableNetworkList = aWlanInterface.GetAvailableNetworkList(default(Wlan.WlanGetAvailableNetworkFlags));
-					Wlan.WlanAvailableNetwork[] array2 = availableNetworkList;
-					foreach (Wlan.WlanAvailableNetwork aWlanAvailableNetwork in array2)
+					foreach (Wlan.WlanAvailableNetwork aWlanAvailableNetwork in availableNetworkList)
 					{
-						string sSIDFromBss = SWUtil.GetStringForSSID(aWlanAvailableNetwork.dot11Ssid);
+						string ssid = SWUtil.GetStringForSSID(aWlanAvailableNetwork.dot11Ssid);
 						double levelForSignal = SWUtil.GetLevelForSignal(aWlanAvailableNetwork.wlanSignalQuality);
 						// The cutoff is inclusive of -75, so a network at exactly -75.0 is still
 						// considered.
@@ -310,31 +304,30 @@ namespace PrisaTor.wlan
 						{
 							if (SWUtil.logSW)
 							{
-								Console.WriteLine("ScanListener.getSWNetwork: Weak Signal. SSID:" + sSIDFromBss + " level:" + levelForSignal);
+								Console.WriteLine("ScanListener.getSWNetwork: Weak Signal. SSID:" + ssid + " level:" + levelForSignal);
 							}
 							if (SWUtil.logSWL)
 							{
-								Console.WriteLine("Weak Signal. SSID:" + sSIDFromBss + " level:" + levelForSignal);
+								Console.WriteLine("Weak Signal. SSID:" + ssid + " level:" + levelForSignal);
 							}
-							SWUtil.logToFile("Weak Signal. SSID:" + sSIDFromBss + " level:" + levelForSignal);
+							SWUtil.logToFile("Weak Signal. SSID:" + ssid + " level:" + levelForSignal);
 						}
 						else if (aWlanAvailableNetwork.securityEnabled)
 						{
 							if (SWUtil.logSW)
 							{
-								Console.WriteLine("ScanListener.getSWNetwork: Locked network. SSID:" + sSIDFromBss + " level:" + levelForSignal);
+								Console.WriteLine("ScanListener.getSWNetwork: Locked network. SSID:" + ssid + " level:" + levelForSignal);
 							}
 						}
 						else
 						{
 							// result is only assigned in this branch, so weak or secured entries
 							// can't be returned. A true result returns immediately.
-							result = SWUtil.isSupportedNetwork(sSIDFromBss, "");
+							result = SWUtil.isSupportedNetwork(ssid, "");
 						}
 						if (result)
 						{
-							object[] obj = new object[2] { aWlanInterface, aWlanAvailableNetwork };
-							return obj;
+							return new object[] { aWlanInterface, aWlanAvailableNetwork };
 						}
 					}
 				}
@@ -347,12 +340,12 @@ namespace PrisaTor.wlan
 					}
 					MessageBox.Show("ScanNetworks not supported!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				}
-				catch (Exception ex2)
+				catch (Exception ex)
 				{
-					SWUtil.logToFile("ScanNetworks caught Exception: " + ex2.Message);
+					SWUtil.logToFile("ScanNetworks caught Exception: " + ex.Message);
 					if (SWUtil.logSW)
 					{
-						Console.WriteLine("ScanNetworks caught : " + ex2.Message);
+						Console.WriteLine("ScanNetworks caught : " + ex.Message);
 					}
 					MessageBox.Show("ScanNetworks not supported!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				}
@@ -367,22 +360,19 @@ namespace PrisaTor.wlan
 		private static bool isAnyPreferedNetworkAvailable()
 		{
 			bool result = false;
-			List<string> list = new List<string>();
-			List<string> list2 = new List<string>();
+			List<string> visibleSsids = new List<string>();
+			List<string> profileNames = new List<string>();
 			WlanClient wlanClient = new WlanClient();
-			WlanClient.WlanInterface[] interfaces = wlanClient.Interfaces;
-			WlanClient.WlanInterface[] array = interfaces;
-			foreach (WlanClient.WlanInterface aWlanInterface in array)
+			foreach (WlanClient.WlanInterface aWlanInterface in wlanClient.Interfaces)
 			{
 				try
 				{
 					Wlan.WlanProfileInfo[] profiles = aWlanInterface.GetProfiles();
-					Wlan.WlanProfileInfo[] array2 = profiles;
-					foreach (Wlan.WlanProfileInfo wlanProfileInfo in array2)
+					foreach (Wlan.WlanProfileInfo wlanProfileInfo in profiles)
 					{
 						if (wlanProfileInfo.profileName != null)
 						{
-							list2.Add(wlanProfileInfo.profileName);
+							profileNames.Add(wlanProfileInfo.profileName);
 						}
 					}
 				}
@@ -395,63 +385,60 @@ namespace PrisaTor.wlan
 					}
 					MessageBox.Show("GetProfiles not supported!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				}
-				catch (Exception ex2)
+				catch (Exception ex)
 				{
-					SWUtil.logToFile("GetProfiles caught Exception: " + ex2.Message);
+					SWUtil.logToFile("GetProfiles caught Exception: " + ex.Message);
 					if (SWUtil.logSW)
 					{
-						Console.WriteLine("GetProfiles caught : " + ex2.Message);
+						Console.WriteLine("GetProfiles caught : " + ex.Message);
 					}
 					MessageBox.Show("GetProfiles not supported!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				}
 			}
 			// With no saved profiles the available-network scan is skipped and the method returns
 			// false.
-			if (list2 != null && list2.Count != 0)
+			if (profileNames.Count != 0)
 			{
-				interfaces = wlanClient.Interfaces;
-				array = interfaces;
-				foreach (WlanClient.WlanInterface aWlanInterface2 in array)
+				foreach (WlanClient.WlanInterface aWlanInterface in wlanClient.Interfaces)
 				{
 					try
 					{
-						Wlan.WlanAvailableNetwork[] availableNetworkList = aWlanInterface2.GetAvailableNetworkList(default(Wlan.WlanGetAvailableNetworkFlags));
-						Wlan.WlanAvailableNetwork[] array3 = availableNetworkList;
-						foreach (Wlan.WlanAvailableNetwork aWlanAvailableNetwork in array3)
+						Wlan.WlanAvailableNetwork[] availableNetworkList = aWlanInterface.GetAvailableNetworkList(default(Wlan.WlanGetAvailableNetworkFlags));
+						foreach (Wlan.WlanAvailableNetwork aWlanAvailableNetwork in availableNetworkList)
 						{
-							list.Add(SWUtil.GetStringForSSID(aWlanAvailableNetwork.dot11Ssid));
+							visibleSsids.Add(SWUtil.GetStringForSSID(aWlanAvailableNetwork.dot11Ssid));
 							if (SWUtil.logSW)
 							{
 								Console.WriteLine("ScanListener.isAnyPreferedNetworkAvailable: Adding scanResultKey:" + SWUtil.GetStringForSSID(aWlanAvailableNetwork.dot11Ssid));
 							}
 						}
 					}
-					catch (Win32Exception ex3)
+					catch (Win32Exception ex)
 					{
-						SWUtil.logToFile("ScanNetworks caught Win32Exception: " + ex3.Message);
+						SWUtil.logToFile("ScanNetworks caught Win32Exception: " + ex.Message);
 						if (SWUtil.logSW)
 						{
-							Console.WriteLine("ScanNetworks caught : " + ex3.Message);
+							Console.WriteLine("ScanNetworks caught : " + ex.Message);
 						}
 						MessageBox.Show("ScanNetworks not supported!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 					}
-					catch (Exception ex4)
+					catch (Exception ex)
 					{
-						SWUtil.logToFile("ScanNetworks caught Exception: " + ex4.Message);
+						SWUtil.logToFile("ScanNetworks caught Exception: " + ex.Message);
 						if (SWUtil.logSW)
 						{
-							Console.WriteLine("ScanNetworks caught : " + ex4.Message);
+							Console.WriteLine("ScanNetworks caught : " + ex.Message);
 						}
 						MessageBox.Show("ScanNetworks not supported!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 					}
 				}
-				foreach (string item in list2)
+				foreach (string item in profileNames)
 				{
 					if (!SWUtil.isSupportedNetwork(item, ""))
 					{
 						// Profile names are compared to SSIDs only after cleanSSID, because
 						// profile names and SSIDs can differ in form.
-						result = list.Contains(SWUtil.cleanSSID(item));
+						result = visibleSsids.Contains(SWUtil.cleanSSID(item));
 						if (SWUtil.logSW)
 						{
 							Console.WriteLine("ScanListener.isAnyPreferedNetworkAvailable: looking for: " + SWUtil.cleanSSID(item) + (result ? " match" : " NO match"));
