@@ -39,8 +39,7 @@ namespace PrisaTor
 
             changeBrand();
 
-            bool res = checkForFramework();
-            if (!res)
+            if (!checkForFramework())
             {
                 // Setting _close through tsbClose_Click is what lets FormClosing go ahead; a plain
                 // Close() here would only minimise the form. Load stops here.
@@ -50,8 +49,7 @@ namespace PrisaTor
 
             // Only a result of 2 closes the form. A result of 1 (radio switched off) leaves the
             // app running with scanning disabled, so the user can turn WiFi on and restart.
-            res = isWiFiEnabled() == 2;
-            if (res)
+            if (isWiFiEnabled() == 2)
             {
                 tsbClose_Click(sender, e);
                 return;
@@ -88,9 +86,9 @@ namespace PrisaTor
                 // Parsing that string throws, and any throw here, including a missing key, falls
                 // to the empty catch and returns true, so the check only blocks startup when a
                 // version below 4 parses cleanly.
-                double Framework = Convert.ToDouble(version_names[version_names.Length - 1].Remove(0, 1), System.Globalization.CultureInfo.InvariantCulture);
-                SWUtil.logToFile("Found .NET framework version: " + Framework);
-                if (Framework < 4)
+                double framework = Convert.ToDouble(version_names[version_names.Length - 1].Remove(0, 1), System.Globalization.CultureInfo.InvariantCulture);
+                SWUtil.logToFile("Found .NET framework version: " + framework);
+                if (framework < 4)
                 {
                     MessageBox.Show("You need .NET Framework 4.0 to run the application.\nYou can download .NET Framework 4.0 from http://www.microsoft.com/download/en/details.aspx?displaylang=en&id=17851 \nThe application will now close!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return false;
@@ -122,9 +120,9 @@ namespace PrisaTor
                         {
                             SWUtil.logToFile("Found interface. HardwareState: " + wlanIface.RadioState.PhyRadioState[0].dot11HardwareRadioState);
                             SWUtil.logToFile("Found interface. SoftwareState: " + wlanIface.RadioState.PhyRadioState[0].dot11SoftwareRadioState);
-                            // Only the first PHY radio state is inspected. A hardware state cast
-                            // to 0, or an Unknown software state, is treated as no usable adapter.
-                            if ((uint)wlanIface.RadioState.PhyRadioState[0].dot11HardwareRadioState == 0 || wlanIface.RadioState.PhyRadioState[0].dot11SoftwareRadioState == Wlan.Dot11RadioState.Unknown)
+                            // Only the first PHY radio state is inspected. An Unknown hardware or
+                            // software state is treated as no usable adapter.
+                            if (wlanIface.RadioState.PhyRadioState[0].dot11HardwareRadioState == Wlan.Dot11RadioState.Unknown || wlanIface.RadioState.PhyRadioState[0].dot11SoftwareRadioState == Wlan.Dot11RadioState.Unknown)
                             {
                                 SWUtil.logToFile("Found interface. State Unknown");
                                 ret = 2;
@@ -156,11 +154,11 @@ namespace PrisaTor
                     MessageBox.Show("No WiFi Adapter detected. The application will close!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
-            catch (Win32Exception an)
+            catch (Win32Exception ex)
             {
-                SWUtil.logToFile("isWiFiEnabled caught Win32Exception: " + an.Message);
+                SWUtil.logToFile("isWiFiEnabled caught Win32Exception: " + ex.Message);
                 if (SWUtil.logSW)
-                    Console.WriteLine("isWiFiEnabled caught : " + an.Message);
+                    Console.WriteLine("isWiFiEnabled caught : " + ex.Message);
                 ret = 2;
                 MessageBox.Show("No WiFi Adapter detected. The application will close!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
@@ -279,8 +277,7 @@ namespace PrisaTor
             bool isXp = OSUtil.isWinXP();
             if (listenerClient == null)
                 listenerClient = new WlanClient();
-            WlanClient wlanClient = listenerClient;
-            foreach (WlanClient.WlanInterface wlanIface in wlanClient.Interfaces)
+            foreach (WlanClient.WlanInterface wlanIface in listenerClient.Interfaces)
             {
                 // Listeners are attached only when auto-login is active and the interface is
                 // ready; otherwise they are removed, so unticking Active and saving stops
@@ -316,7 +313,7 @@ namespace PrisaTor
                     wlanIface.WlanConnectionNotification -= new WlanClient.WlanInterface.WlanConnectionNotificationEventHandler(ConnectionListener.wlanIface_WlanConnectionNotification);
                     if (isXp)
                     {
-                        if (scanTimer != null && !((bool)Properties.Settings.Default["active"] && wlanClient.Interfaces.Any(i => i.InterfaceState != Wlan.WlanInterfaceState.NotReady)))
+                        if (scanTimer != null && !((bool)Properties.Settings.Default["active"] && listenerClient.Interfaces.Any(i => i.InterfaceState != Wlan.WlanInterfaceState.NotReady)))
                         {
                             // The shared XP timer is disposed only when no interface passes the
                             // active/ready test.
@@ -398,11 +395,11 @@ namespace PrisaTor
                 {
                     tsbDisconnect_Click(sender, e);
                 }
-                catch (Win32Exception an)
+                catch (Win32Exception ex)
                 {
-                    SWUtil.logToFile("FormClose caught Win32Exception: " + an.Message);
+                    SWUtil.logToFile("FormClose caught Win32Exception: " + ex.Message);
                     if (SWUtil.logSW)
-                        Console.WriteLine("FormClose caught : " + an.Message);
+                        Console.WriteLine("FormClose caught : " + ex.Message);
                 }
                 catch (Exception e2)
                 {
@@ -442,11 +439,11 @@ namespace PrisaTor
                     {
                         wlanIface.Disconnect();
                     }
-                    catch (Win32Exception an)
+                    catch (Win32Exception ex)
                     {
-                        SWUtil.logToFile("Save caught Win32Exception: " + an.Message);
+                        SWUtil.logToFile("Save caught Win32Exception: " + ex.Message);
                         if (SWUtil.logSW)
-                            Console.WriteLine("Save caught : " + an.Message);
+                            Console.WriteLine("Save caught : " + ex.Message);
                         MessageBox.Show("Disconnect not supported!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                     catch (Exception e1)
@@ -477,11 +474,11 @@ namespace PrisaTor
                 {
                     wlanIface.Scan();
                 }
-                catch (Win32Exception an)
+                catch (Win32Exception ex)
                 {
-                    SWUtil.logToFile("Scan caught Win32Exception: " + an.Message);
+                    SWUtil.logToFile("Scan caught Win32Exception: " + ex.Message);
                     if (SWUtil.logSW)
-                        Console.WriteLine("Scan caught : " + an.Message);
+                        Console.WriteLine("Scan caught : " + ex.Message);
                     MessageBox.Show("Scan not supported!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
                 catch (Exception e1)

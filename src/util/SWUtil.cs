@@ -61,7 +61,7 @@ namespace PrisaTor.util
 
         public static double GetLevelForSignal(uint wlanSignalQuality)
         {
-            return (double)(-100 + (wlanSignalQuality / 2));
+            return -100 + wlanSignalQuality / 2;
         }
 
         public static String GetMacByBssid(Wlan.WlanBssEntry wlanBssEntry) {

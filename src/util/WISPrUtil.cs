@@ -96,8 +96,7 @@ namespace PrisaTor.util
                 Form mainForm = Application.OpenForms["frmPreferences"];
                 if (mainForm != null)
                 {
-                    frmPreferences th = (frmPreferences)mainForm;
-                    th.notifyIcon1.ShowBalloonTip(timeout, caption, notification, icon);
+                    ((frmPreferences)mainForm).notifyIcon1.ShowBalloonTip(timeout, caption, notification, icon);
                 }
             }
         }
@@ -107,8 +106,7 @@ namespace PrisaTor.util
             Form mainForm = Application.OpenForms["frmPreferences"];
             if (mainForm != null)
             {
-                frmPreferences th = (frmPreferences)mainForm;
-                th.toolStripStatusLabel1.Text = status;
+                ((frmPreferences)mainForm).toolStripStatusLabel1.Text = status;
             }
         }
 
@@ -117,8 +115,7 @@ namespace PrisaTor.util
             Form mainForm = Application.OpenForms["frmPreferences"];
             if (mainForm != null)
             {
-                frmPreferences th = (frmPreferences)mainForm;
-                th.changeLogoffButtons(enabled);
+                ((frmPreferences)mainForm).changeLogoffButtons(enabled);
             }
         }
 

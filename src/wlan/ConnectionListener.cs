@@ -123,10 +123,7 @@ namespace PrisaTor.wlan
             {
                 bool connected = (wlanIface.InterfaceState != Wlan.WlanInterfaceState.Disconnected && wlanIface.InterfaceState != Wlan.WlanInterfaceState.Disconnecting && wlanIface.InterfaceState != Wlan.WlanInterfaceState.NotReady);
                 if (connected) return false;
-                if (!connected)
-                {
-                    result = true;
-                }
+                result = true;
             }
 
             return result;
