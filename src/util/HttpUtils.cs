@@ -25,14 +25,14 @@ namespace PrisaTor.util
             String result = null;
             int numRetries = 0;
 
-            Uri urli = new Uri(url);
+            Uri uri = new Uri(url);
 
             do
             {
                 try
                 {
                     numRetries++;
-                    HttpWebRequest httpReq = (HttpWebRequest)WebRequest.CreateDefault(urli);
+                    HttpWebRequest httpReq = (HttpWebRequest)WebRequest.CreateDefault(uri);
                     httpReq.UserAgent = BrandUtil.getUserAgentName() + "; wispr; (" + Environment.OSVersion.VersionString + "; U;)";
                     HttpWebResponse response = (HttpWebResponse)httpReq.GetResponse();
                     if (response != null && response.ContentLength != 0)
@@ -77,7 +77,7 @@ namespace PrisaTor.util
             String result = null;
             int numRetries = 0;
 
-            Uri urli = new Uri(url);
+            Uri uri = new Uri(url);
 
             StringBuilder requestStr = new StringBuilder();
             for (int i = 0; i < parameters.Count; i++)
@@ -90,7 +90,7 @@ namespace PrisaTor.util
                 try
                 {
                     numRetries++;
-                    HttpWebRequest httpReq = (HttpWebRequest)WebRequest.CreateDefault(urli);
+                    HttpWebRequest httpReq = (HttpWebRequest)WebRequest.CreateDefault(uri);
 
                     if (headers != null)
                     {

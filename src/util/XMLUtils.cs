@@ -47,23 +47,23 @@ namespace PrisaTor.util
         public static WISPrResponseHandler parseResponseXML(String inXML)
         {
 
-            WISPrResponseHandler wiInfo = new WISPrResponseHandler();
+            WISPrResponseHandler wiResponse = new WISPrResponseHandler();
 
             XmlDocument xmlDoc = new XmlDocument();
             xmlDoc.XmlResolver = null;
             xmlDoc.LoadXml(inXML);
 
             XmlNodeList responseCode = xmlDoc.GetElementsByTagName("ResponseCode");
-            if (responseCode != null && responseCode.Count > 0) { wiInfo.setResponseCode(responseCode[0].InnerText); }
+            if (responseCode != null && responseCode.Count > 0) { wiResponse.setResponseCode(responseCode[0].InnerText); }
             XmlNodeList logoffURL = xmlDoc.GetElementsByTagName("LogoffURL");
-            if (logoffURL != null && logoffURL.Count > 0) { wiInfo.setLogoffURL(logoffURL[0].InnerText); }
+            if (logoffURL != null && logoffURL.Count > 0) { wiResponse.setLogoffURL(logoffURL[0].InnerText); }
             XmlNodeList replyMessage = xmlDoc.GetElementsByTagName("ReplyMessage");
-            if (replyMessage != null && replyMessage.Count > 0) { wiInfo.setReplyMessage(replyMessage[0].InnerText); }
+            if (replyMessage != null && replyMessage.Count > 0) { wiResponse.setReplyMessage(replyMessage[0].InnerText); }
             XmlNodeList messageType = xmlDoc.GetElementsByTagName("MessageType");
-            if (messageType != null && messageType.Count > 0) { wiInfo.setMessageType(messageType[0].InnerText); }
+            if (messageType != null && messageType.Count > 0) { wiResponse.setMessageType(messageType[0].InnerText); }
             XmlNodeList redirectionURL = xmlDoc.GetElementsByTagName("RedirectionURL");
-            if (redirectionURL != null && redirectionURL.Count > 0) { wiInfo.setRedirectionURL(redirectionURL[0].InnerText); }
-            return wiInfo;
+            if (redirectionURL != null && redirectionURL.Count > 0) { wiResponse.setRedirectionURL(redirectionURL[0].InnerText); }
+            return wiResponse;
         }
 
         /// <summary>
